@@ -146,8 +146,9 @@ public class Idle_game : MonoBehaviour
         else
         {
             // The per-click price is the square of the current click value. The value doubles on
-            // each purchase, so 1 then 2 cost 1 then 4.
-            prixUpgrade[i] = tblValBtn[i] * tblValBtn[i];
+            // each purchase, so 1 then 2 cost 1 then 4. A square past the largest int is held at it,
+            // which the total never reaches, so the upgrade can no longer be bought.
+            prixUpgrade[i] = (int) System.Math.Min((long) tblValBtn[i] * tblValBtn[i], maxIntValue);
             int tmp = (int)(prixUpgrade[i] / baseValBtn[i]);
             string value_par_sec = IntToStringWithAppos(tmp);
             
@@ -156,9 +157,9 @@ public class Idle_game : MonoBehaviour
         }
     }
     
-    int PrixTotal()
+    long PrixTotal()
     {
-        int count = 0;
+        long count = 0;
         foreach (int i in prixUpgrade)
         {
             count += i;

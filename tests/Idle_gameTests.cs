@@ -54,6 +54,22 @@ public class Idle_gameTests
     }
 
     [Fact]
+    public void Buy_slot_0_is_held_at_the_largest_int_price_once_its_square_would_pass_it()
+    {
+        var game = Program.CreateGame();
+        for (int n = 0; n < 70000; n++)
+        {
+            Click(game);
+            game.AddAutoMoney(0);
+        }
+        Program.RunFrame(game, 0);
+
+        Assert.Equal("65'536", game.textPerClick.text);
+        Assert.Equal("2'147'483'647 - (2'147'483'647/u)", game.prixs[0].text);
+        Assert.Equal("463", game.textAddMultiplicateur.text);
+    }
+
+    [Fact]
     public void Buy_slot_9_adds_its_base_value_per_second_and_raises_its_price()
     {
         var game = Program.CreateGame();
