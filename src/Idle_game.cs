@@ -24,7 +24,7 @@ public class Idle_game : MonoBehaviour
     private float timeSinceLastClick;
     float reducPourcent = .025f;
     float multiplicateurPourcent = .01f;
-    int maxIntValue = 2147483647;
+    int maxIntValue = int.MaxValue;
 
     float deltaLimitAutoClick = .08f;
     
