@@ -135,11 +135,10 @@ public class Idle_game : MonoBehaviour
             // (int)(2048*0.025*9)=460, so 1588.
             int val_sans_reduc = tblValBtn[i] * 4;
             int reducValue = (int)(val_sans_reduc * reducPourcent * i);
-            prixUpgrade[i] = (val_sans_reduc - (int) reducValue);
+            prixUpgrade[i] = (val_sans_reduc - reducValue);
             
             // Shown as the cost per unit of base output gained by one purchase.
-            int tmp = (int)(prixUpgrade[i] / baseValBtn[i]);
-            string value_par_sec = IntToStringWithAppos(tmp);
+            string value_par_sec = IntToStringWithAppos(prixUpgrade[i] / baseValBtn[i]);
             prixs[i].text = IntToStringWithAppos(prixUpgrade[i]) + " - (" +
                                          value_par_sec + "/u)";
         }
@@ -149,8 +148,7 @@ public class Idle_game : MonoBehaviour
             // each purchase, so 1 then 2 cost 1 then 4. A square past the largest int is held at it,
             // which the total never reaches, so the upgrade can no longer be bought.
             prixUpgrade[i] = (int) System.Math.Min((long) tblValBtn[i] * tblValBtn[i], maxIntValue);
-            int tmp = (int)(prixUpgrade[i] / baseValBtn[i]);
-            string value_par_sec = IntToStringWithAppos(tmp);
+            string value_par_sec = IntToStringWithAppos(prixUpgrade[i] / baseValBtn[i]);
             
             prixs[i].text = IntToStringWithAppos(prixUpgrade[i]) + " - (" + 
                                          value_par_sec + "/u)";
