@@ -138,9 +138,9 @@ public class Idle_game : MonoBehaviour
             prixUpgrade[i] = (val_sans_reduc - reducValue);
             
             // Shown as the cost per unit of base output gained by one purchase.
-            string value_par_sec = IntToStringWithAppos(prixUpgrade[i] / baseValBtn[i]);
+            string prix_par_unite = IntToStringWithAppos(prixUpgrade[i] / baseValBtn[i]);
             prixs[i].text = IntToStringWithAppos(prixUpgrade[i]) + " - (" +
-                                         value_par_sec + "/u)";
+                                         prix_par_unite + "/u)";
         }
         else
         {
@@ -148,10 +148,10 @@ public class Idle_game : MonoBehaviour
             // each purchase, so 1 then 2 cost 1 then 4. A square past the largest int is held at it,
             // which the total never reaches, so the upgrade can no longer be bought.
             prixUpgrade[i] = (int) System.Math.Min((long) tblValBtn[i] * tblValBtn[i], maxIntValue);
-            string value_par_sec = IntToStringWithAppos(prixUpgrade[i] / baseValBtn[i]);
+            string prix_par_unite = IntToStringWithAppos(prixUpgrade[i] / baseValBtn[i]);
             
             prixs[i].text = IntToStringWithAppos(prixUpgrade[i]) + " - (" + 
-                                         value_par_sec + "/u)";
+                                         prix_par_unite + "/u)";
         }
     }
     
